@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class CreditsClick : MonoBehaviour
+{
+    public void ShowCredits()
+    {
+        SceneManager.LoadScene("Credits");
+    }
+}
