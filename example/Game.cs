@@ -124,9 +124,10 @@ public static class Game
                 SceneShown = SceneManager.GetActiveScene().name;
                 Console.WriteLine($"== {SceneShown} ==  " + string.Join("  ", Buttons().Select((Button, Index) => $"{Index + 1} {Button.gameObject.name}")));
             }
-            if (Screen() != ScreenShown)
+            string Shown = Screen();
+            if (Shown != ScreenShown)
             {
-                Console.WriteLine(ScreenShown = Screen());
+                Console.WriteLine(ScreenShown = Shown);
             }
             Thread.Sleep(1000 / 60);
         }

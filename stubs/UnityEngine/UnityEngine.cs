@@ -157,7 +157,7 @@ namespace UnityEngine
     public static class Engine
     {
         public static readonly List<GameObject> Objects = new List<GameObject>();
-        public static double Time;
+        internal static double Time;
 
         //Advances game time by the frame's step, then calls Start where it is due, Update, and the invoked methods that are due
         public static void Frame(double deltaTime, params KeyCode[] keysDown)
