@@ -85,12 +85,16 @@ public class SceneTests
     }
 
     [Fact]
-    public void KeyWhoseRayMeetsOnlyABorderChangesNothing()
+    public void KeyWhoseRayMeetsOnlyABorderOrNothingChangesNothing()
     {
         Open("Level1");
         string Before = Game.Screen();
         Play.Press(KeyCode.LeftArrow);
         Play.Wait(3);
+        Assert.Equal(Before, Game.Screen());
+
+        Engine.Objects.RemoveAll(Object => Object.name == "Border left");
+        Play.Press(KeyCode.LeftArrow);
         Assert.Equal(Before, Game.Screen());
     }
 }

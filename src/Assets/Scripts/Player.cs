@@ -60,8 +60,11 @@ public class Player : MonoBehaviour
             //Cast ray in RayDirection
             Hit = Physics2D.Raycast(transform.position, RayDirection);
 
-            //Run the function for the gameobject the ray hits
-            HitType = Hit.collider.tag;
+            //Run the function for the gameobject the ray hits, if any
+            if (Hit.collider != null)
+            {
+                HitType = Hit.collider.tag;
+            }
             if (HitType == "Blue")
             {
                 BlueHit();
