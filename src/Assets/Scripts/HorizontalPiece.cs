@@ -204,12 +204,12 @@ public class HorizontalPiece : MonoBehaviour
             case 4:
                 //Checks colliding pieces to find pattern
 
-                float LLeftX = HitLeftUp.collider.transform.position.x;
-                float RLeftX = HitLeftDown.collider.transform.position.x;
-                float LRightX = HitRightUp.collider.transform.position.x;
-                float RRightX = HitRightDown.collider.transform.position.x;
+                float LeftUpX = HitLeftUp.collider.transform.position.x;
+                float LeftDownX = HitLeftDown.collider.transform.position.x;
+                float RightUpX = HitRightUp.collider.transform.position.x;
+                float RightDownX = HitRightDown.collider.transform.position.x;
 
-                if (Mathf.Abs(LLeftX - LRightX) <= 6 || Mathf.Abs(RLeftX - RRightX) <= 6 || Mathf.Abs(LLeftX - RRightX) <= 6 || Mathf.Abs(RLeftX - LRightX) <= 6)
+                if (Mathf.Abs(LeftUpX - RightUpX) <= 6 || Mathf.Abs(LeftDownX - RightDownX) <= 6 || Mathf.Abs(LeftUpX - RightDownX) <= 6 || Mathf.Abs(LeftDownX - RightUpX) <= 6)
                 {
                     BothBlocked = true;
                 }
@@ -226,7 +226,7 @@ public class HorizontalPiece : MonoBehaviour
                 if (transform.position.x < 0 && !BothBlocked)
                 {
                     //If both pieces in specific positiions, block right side
-                    if (Mathf.Abs(LLeftX - LRightX) == 6.8f || Mathf.Abs(RLeftX - RRightX) == 6.8f || Mathf.Abs(LLeftX - RRightX) == 6.8f || Mathf.Abs(RLeftX - LRightX) == 6.8f)
+                    if (Mathf.Abs(LeftUpX - RightUpX) == 6.8f || Mathf.Abs(LeftDownX - RightDownX) == 6.8f || Mathf.Abs(LeftUpX - RightDownX) == 6.8f || Mathf.Abs(LeftDownX - RightUpX) == 6.8f)
                     {
                         RightBlocked = true;
                     }
@@ -240,7 +240,7 @@ public class HorizontalPiece : MonoBehaviour
                 else if (transform.position.x > 0 && !BothBlocked)
                 {
                     //If both pieces in specific positiions, block left side
-                    if (Mathf.Abs(LLeftX - LRightX) == 6.8f || Mathf.Abs(RLeftX - RRightX) == 6.8f || Mathf.Abs(LLeftX - RRightX) == 6.8f || Mathf.Abs(RLeftX - LRightX) == 6.8f)
+                    if (Mathf.Abs(LeftUpX - RightUpX) == 6.8f || Mathf.Abs(LeftDownX - RightDownX) == 6.8f || Mathf.Abs(LeftUpX - RightDownX) == 6.8f || Mathf.Abs(LeftDownX - RightUpX) == 6.8f)
                     {
                         LeftBlocked = true;
                     }
@@ -254,16 +254,16 @@ public class HorizontalPiece : MonoBehaviour
                 else if (transform.position.x == 0 && !BothBlocked)
                 {
                     //if pieces in specific positions
-                    if (Mathf.Abs(LLeftX - LRightX) == 6.8f || Mathf.Abs(RLeftX - RRightX) == 6.8f || Mathf.Abs(LLeftX - RRightX) == 6.8f || Mathf.Abs(RLeftX - LRightX) == 6.8f)
+                    if (Mathf.Abs(LeftUpX - RightUpX) == 6.8f || Mathf.Abs(LeftDownX - RightDownX) == 6.8f || Mathf.Abs(LeftUpX - RightDownX) == 6.8f || Mathf.Abs(LeftDownX - RightUpX) == 6.8f)
                     {
 
                         //If top left block or bottom left, block left side
-                        if (LLeftX == -3.0f || RLeftX == -3.0f)
+                        if (LeftUpX == -3.0f || LeftDownX == -3.0f)
                         {
                             LeftBlocked = true;
                         }
                         //else if top right block or bottom right, block right side
-                        else if (LRightX == 3.0f || RRightX == 3.0f)
+                        else if (RightUpX == 3.0f || RightDownX == 3.0f)
                         {
                             RightBlocked = true;
                         }
