@@ -258,12 +258,12 @@ public class HorizontalPiece : MonoBehaviour
                     {
 
                         //If top left block or bottom left, block left side
-                        if (LeftUpX == -3.0f || LeftDownX == -3.0f)
+                        if (LeftUpX == -BlueX || LeftDownX == -GreenX)
                         {
                             LeftBlocked = true;
                         }
                         //else if top right block or bottom right, block right side
-                        else if (RightUpX == 3.0f || RightDownX == 3.0f)
+                        else if (RightUpX == GreenX || RightDownX == BlueX)
                         {
                             RightBlocked = true;
                         }
