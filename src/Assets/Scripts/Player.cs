@@ -353,14 +353,14 @@ public class Player : MonoBehaviour
             FirstHit = false;
             PreviousHit = Hit;
             
-            float CorrectX = Hit.transform.position.x;
+            float PieceX = Hit.transform.position.x;
             if (Hit.transform.position.y > 0)
             {
-                transform.position = new Vector2(CorrectX - 1.7f, 1.15f);
+                transform.position = new Vector2(PieceX - 1.7f, 1.15f);
             }
             else
             {
-                transform.position = new Vector2(CorrectX + 1.7f, -1.15f);
+                transform.position = new Vector2(PieceX + 1.7f, -1.15f);
             }
 
             //Set the piece to active
@@ -389,14 +389,14 @@ public class Player : MonoBehaviour
             FirstHit = false;
             PreviousHit = Hit;
 
-            float CorrectX = Hit.transform.position.x;
+            float PieceX = Hit.transform.position.x;
             if (Hit.transform.position.y > 0)
             {
-                transform.position = new Vector2(CorrectX + 1.7f, 1.15f);
+                transform.position = new Vector2(PieceX + 1.7f, 1.15f);
             }
             else
             {
-                transform.position = new Vector2(CorrectX - 1.7f, -1.15f);
+                transform.position = new Vector2(PieceX - 1.7f, -1.15f);
             }
 
             //Set the piece to active
@@ -425,14 +425,14 @@ public class Player : MonoBehaviour
             FirstHit = false;
             PreviousHit = Hit;
 
-            float CorrectX = Hit.transform.position.x;
+            float PieceX = Hit.transform.position.x;
             if (RayDirection == Vector2.right)
             {
-                transform.position = new Vector2(CorrectX - 3.75f, 0);
+                transform.position = new Vector2(PieceX - 3.75f, 0);
             }
             else
             {
-                transform.position = new Vector2(CorrectX + 3.75f, 0);
+                transform.position = new Vector2(PieceX + 3.75f, 0);
             }
 
             //Set the piece to active
@@ -502,9 +502,8 @@ public class Player : MonoBehaviour
             FirstHit = false;
             PreviousHit = Hit;
 
-            float CorrectX = Hit.transform.position.x;
-            float CorrectY = Hit.transform.position.y;
-            if (CorrectX < 0)
+            float PieceX = Hit.transform.position.x;
+            if (PieceX < 0)
             {
                 transform.position = new Vector2(-5.5f, transform.position.y);
             }
