@@ -27,47 +27,47 @@ public class GameManager : MonoBehaviour
 
     int CountPieces()
     {
-        int PiecesUsed = 0;
+        int PiecesOffPlace = 0;
 
         if (!Blue1)
         {
-            PiecesUsed += 1;
+            PiecesOffPlace += 1;
         }
         if (!Blue2)
         {
-            PiecesUsed += 1;
+            PiecesOffPlace += 1;
         }
         if (!Green1)
         {
-            PiecesUsed += 1;
+            PiecesOffPlace += 1;
         }
         if (!Green2)
         {
-            PiecesUsed += 1;
+            PiecesOffPlace += 1;
         }
         if (!Red1)
         {
-            PiecesUsed += 1;
+            PiecesOffPlace += 1;
         }
         if (!Yellow1)
         {
-            PiecesUsed += 1;
+            PiecesOffPlace += 1;
         }
         if (!Yellow2)
         {
-            PiecesUsed += 1;
+            PiecesOffPlace += 1;
         }
         if (!Pink1)
         {
-            PiecesUsed += 1;
+            PiecesOffPlace += 1;
         }
         if (!Pink2)
         {
-            PiecesUsed += 1;
+            PiecesOffPlace += 1;
         }
 
-        PiecesLeft = PiecesUsed;
+        PiecesLeft = PiecesOffPlace;
 
-        return PiecesUsed;
+        return PiecesOffPlace;
     }
 }
